@@ -1,0 +1,52 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using LanvaRen.ViewModels.MessageBoxServices;
+
+namespace LanvaRen.Views.UserControls.Message_Popup
+{
+    /// <summary>
+    /// Interaction logic for PopupWithOkCancelButton.xaml
+    /// </summary>
+    public partial class PopupWithOkCancelButton : UserControl
+    {
+        public PopupWithOkCancelButton()
+        {
+            this.InitializeComponent();
+
+            // Focus on load so shortcuts reach KeyUp.
+            this.Loaded += (s, e) =>
+            {
+                Keyboard.Focus(this);
+            };
+        }
+
+        private void UserControl_KeyUp(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (this.DataContext is MessageBoxViewModelBase)
+                {
+                    // Return or Alt+O confirms with "true".
+                    if ((Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt)) && Keyboard.IsKeyDown(Key.O) || e.Key == Key.Return)
+                    {
+                        (this.DataContext as MessageBoxViewModelBase).ClosePopUp.Execute("true");
+                        Keyboard.ClearFocus();
+                    }
+                    else if ((Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt)) && Keyboard.IsKeyDown(Key.C) || e.Key == Key.Escape)
+                    {
+                        (this.DataContext as MessageBoxViewModelBase).ClosePopUp.Execute("false");
+                        Keyboard.ClearFocus();
+                    }
+                    // Every key release is swallowed while a view model is bound.
+                    e.Handled = true;
+                }
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+    }
+}
