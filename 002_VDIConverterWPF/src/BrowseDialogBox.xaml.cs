@@ -62,7 +62,7 @@ namespace VDIConverter_WPF
                 foreach (var drive in drives)
                 {
                     var driveItem = new TreeViewItem { Header = drive, Tag = drive };
-                    ApplyStyle(item);
+                    ApplyStyle(driveItem);
                     driveItem.FontWeight = FontWeights.Normal;
                     driveItem.Items.Add(dummyNode);
                     driveItem.Expanded += DriveItem_Expanded;

@@ -111,5 +111,16 @@ public partial class MainWindow
         var vdiPath = txtVDIFolder.Text;
 
         Logger.Info($"Starting conversion: Image file path: {ifPath}, VDI path: {vdiPath}");
+        try
+        {
+            var vdiFile = ((MainWindowViewModel)DataContext).Convert(ifPath, vdiPath);
+            Logger.Info($"Conversion completed: {vdiFile}");
+            UserControls.MessageBoxForm.Show("The image was converted to " + vdiFile);
+        }
+        catch (Exception ex)
+        {
+            Logger.Error($"Conversion failed: {ex.Message}");
+            UserControls.MessageBoxForm.Show(ex.Message);
+        }
     }
 }
