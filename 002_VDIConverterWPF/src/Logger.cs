@@ -11,7 +11,7 @@ namespace VDIConverter_WPF
         /// <summary>
         /// Gets the path of the log file.
         /// </summary>
-        public static string LogFilePath { get; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VDIConverter.log");
+        private static string LogFilePath { get; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VDIConverter.log");
 
         /// <summary>
         /// Writes an information line.
