@@ -25,7 +25,7 @@ public class ActivityLogTests : IDisposable
     private static string Stamp(DateTime when)
     {
         DateTimeFormatInfo format = CultureInfo.CurrentCulture.DateTimeFormat;
-        return when.ToString(format.ShortDatePattern + " " + format.LongTimePattern, CultureInfo.InvariantCulture);
+        return when.ToString(format.ShortDatePattern + " " + format.LongTimePattern, CultureInfo.CurrentCulture);
     }
 
     private ActivityLogWindowViewModel WriteLog(params ActivityLogWindowDetails[] entries)
@@ -56,23 +56,34 @@ public class ActivityLogTests : IDisposable
         Assert.Equal(1, raised);
     }
 
-    [Fact]
-    public void SortLogItems_OrdersByDateBothWays()
+    [Theory]
+    [InlineData("")]
+    [InlineData("ko-KR")]
+    public void SortLogItems_OrdersByDateBothWays(string culture)
     {
-        string older = Stamp(new DateTime(2023, 12, 31, 23, 0, 0));
-        string middle = Stamp(new DateTime(2024, 1, 2, 8, 0, 0));
-        string newer = Stamp(new DateTime(2024, 1, 10, 9, 30, 0));
-        ActivityLogWindowViewModel vm = WriteLog(
-            new ActivityLogWindowDetails { Operation = "b", DateTime = middle },
-            new ActivityLogWindowDetails { Operation = "a", DateTime = older },
-            new ActivityLogWindowDetails { Operation = "c", DateTime = newer });
-        vm.Instance_LoadLogs();
+        CultureInfo previous = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
+        try
+        {
+            string older = Stamp(new DateTime(2023, 12, 31, 23, 0, 0));
+            string middle = Stamp(new DateTime(2024, 1, 2, 8, 0, 0));
+            string newer = Stamp(new DateTime(2024, 1, 10, 9, 30, 0));
+            ActivityLogWindowViewModel vm = WriteLog(
+                new ActivityLogWindowDetails { Operation = "b", DateTime = middle },
+                new ActivityLogWindowDetails { Operation = "a", DateTime = older },
+                new ActivityLogWindowDetails { Operation = "c", DateTime = newer });
+            vm.Instance_LoadLogs();
 
-        vm.SortLogItems("DescendingOrder");
-        Assert.Equal(new[] { "c", "b", "a" }, vm.LogItems.Select(item => item.Operation));
+            vm.SortLogItems("DescendingOrder");
+            Assert.Equal(new[] { "c", "b", "a" }, vm.LogItems.Select(item => item.Operation));
 
-        vm.SortLogItems("AscendingOrder");
-        Assert.Equal(new[] { "a", "b", "c" }, vm.LogItems.Select(item => item.Operation));
+            vm.SortLogItems("AscendingOrder");
+            Assert.Equal(new[] { "a", "b", "c" }, vm.LogItems.Select(item => item.Operation));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = previous;
+        }
     }
 
     [Fact]

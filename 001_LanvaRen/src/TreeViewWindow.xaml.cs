@@ -194,9 +194,9 @@ namespace LanvaRen
             #region Create Window Key Event
             try
             {
-                // Key.System with O means Alt+O; Return triggers OK only when the Restore Now
-                // button is hidden, since then R is the confirming key.
-                if ((Keyboard.IsKeyDown(Key.System) && Keyboard.IsKeyDown(Key.O)) || e.Key == Key.Return)
+                // Key.System with SystemKey O means Alt+O; Return triggers OK only when the Restore
+                // Now button is hidden, since then R is the confirming key.
+                if ((e.Key == Key.System && e.SystemKey == Key.O) || e.Key == Key.Return)
                 {
                     if (!this.windowContext.IsRestoreNowButtonVisible)
                     {
@@ -205,7 +205,7 @@ namespace LanvaRen
                     }
                     e.Handled = true;
                 }
-                else if (Keyboard.IsKeyDown(Key.System) && Keyboard.IsKeyDown(Key.R))
+                else if (e.Key == Key.System && e.SystemKey == Key.R)
                 {
                     if (this.windowContext.IsRestoreNowButtonVisible)
                     {
@@ -213,7 +213,7 @@ namespace LanvaRen
                     }
                     e.Handled = true;
                 }
-                else if ((Keyboard.IsKeyDown(Key.System) && Keyboard.IsKeyDown(Key.C)) || e.Key == Key.Escape)
+                else if ((e.Key == Key.System && e.SystemKey == Key.C) || e.Key == Key.Escape)
                 {
                     this.windowContext.HandleKeyDown(sender, Key.Escape);
                     e.Handled = true;

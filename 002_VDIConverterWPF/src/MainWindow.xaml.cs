@@ -82,9 +82,9 @@ public partial class MainWindow
 
         try
         {
-            // On .NET Framework, ProcessStartInfo uses the shell by default, so the URL opens in
-            // the default browser. Any failure shows a message box and is not logged.
-            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://www.backup-help.example/disk-backup-faq#viritual-box-vdi"));
+            // UseShellExecute is set because modern .NET defaults it to off; with the shell the
+            // URL opens in the default browser. Any failure shows a message box and is not logged.
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://www.backup-help.example/disk-backup-faq#viritual-box-vdi") { UseShellExecute = true });
             Logger.Info("Help URL opened.");
         }
         catch

@@ -106,7 +106,7 @@ namespace LanvaRen.ViewModels.ActivityLog
                 string currentDateTimeFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " +
                                                CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
                 Func<ActivityLogWindowDetails, DateTime> dateOf = item =>
-                    DateTime.ParseExact(item.DateTime, currentDateTimeFormat, CultureInfo.InvariantCulture);
+                    DateTime.ParseExact(item.DateTime, currentDateTimeFormat, CultureInfo.CurrentCulture);
                 List<ActivityLogWindowDetails> sorted = sortOrder == "DescendingOrder"
                     ? LogItems.OrderByDescending(dateOf).ToList()
                     : LogItems.OrderBy(dateOf).ToList();

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Interop;
 
@@ -78,7 +79,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
         }
 
         //user Validate Credentials
-        private void VaildateCredentials(object obj)
+        private async void VaildateCredentials(object obj)
         {
             try
             {
@@ -117,8 +118,9 @@ namespace LanvaRen.ViewModels.Folder_Selection
                     // cancel marker; result and newUncPath are only read after the loop ends.
                     loadThread = new Thread(delegate () { result = ObjUtil.CheckNetUseCommand(server, Username, password, ref listError, ref newUncPath, ""); });
                     loadThread.Start();
-                    // Polls every 100 ms. Breaking out on the marker file does not stop the
-                    // thread, and result stays false unless the thread already finished.
+                    // Polls every 100 ms without holding the UI thread. Breaking out on the marker
+                    // file does not stop the thread, and result stays false unless the thread
+                    // already finished.
                     while (loadThread.IsAlive)
                     {
                         if (File.Exists(ObjUtil.APPDATA_PATH + IBCOMMON + "\\MapTrmn.txt"))
@@ -126,15 +128,13 @@ namespace LanvaRen.ViewModels.Folder_Selection
                             ObjUtil.Write_UITrace("CredentialsForNetwork: Constants.MapTerminationFile File Exists terminating thread");
                             break;
                         }
-                        Thread.Sleep(100);
+                        await Task.Delay(100);
                     }
                     if (result)
                     {
                         ObjUtil.newPathUNC = newUncPath;
                         ObjUtil.Write_UITrace("Connected to the server: " + newUncPath);
-                        // updateSuccess is raised with no null check, so a subscriber must be
-                        // attached before a successful validation.
-                        updateSuccess(true);
+                        updateSuccess?.Invoke(true);
                         NetworkWindowAuthentication?.Invoke(true);
                         var networkWindowVM = new NetworkWindowViewModel();
                         // The share details are saved only after the listeners were told of
@@ -147,7 +147,11 @@ namespace LanvaRen.ViewModels.Folder_Selection
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ObjUtil.Write_UITrace("Error in NetworkAuthenticationWindowViewModel.VaildateCredentials: " + ex.Message);
+                NetworkWindowAuthentication?.Invoke(false);
+            }
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Controls;
 
 namespace LanvaRen.ViewModels.Folder_Selection
@@ -150,7 +151,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
         /// Connects to the path with the PasswordBox's password; on success saves the location
         /// and closes the dialog, else shows what went wrong.
         /// </summary>
-        public void ValidateCommandExecute(object passwordBox)
+        public async void ValidateCommandExecute(object passwordBox)
         {
             try
             {
@@ -165,7 +166,8 @@ namespace LanvaRen.ViewModels.Folder_Selection
                 List<string> listError = new List<string>();
                 string newUncPath = string.Empty;
                 bool result = false;
-                // The check runs on its own thread so that AbortValidation's marker stops the wait.
+                // The check runs on its own thread, and the wait yields the UI thread, so that
+                // AbortValidation's marker stops the wait.
                 Thread loadThread = new Thread(delegate () { result = ObjUtil.CheckNetUseCommand(UNCPath, UserName, password, ref listError, ref newUncPath, ""); });
                 loadThread.Start();
                 while (loadThread.IsAlive)
@@ -175,7 +177,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
                         ObjUtil.Write_UITrace("VerifyNetworkPath: validation cancelled");
                         return;
                     }
-                    Thread.Sleep(100);
+                    await Task.Delay(100);
                 }
                 if (result)
                 {

@@ -382,13 +382,14 @@ namespace BriveDor.ViewModels.FolderSelection
 
                 TreeViewWindow treeViewWindow = this.BoundWindow as TreeViewWindow;
 
-                // Reset on every query so the network restore link only shows while a matching
-                // node stays selected.
+                // Reset on every query so the network restore and backup links only show while
+                // a matching node stays selected.
                 IsNetworkRestoreOption = false;
+                IsNetworkBackupOption = false;
 
 
-                // For these types OK is only ever switched on here, never off, and the checks
-                // below are skipped.
+                // For these types OK follows whether anything is checked, and the checks below
+                // are skipped.
                 if (FolderSelectionType == FolderSelectionType.Default || FolderSelectionType == FolderSelectionType.Online ||
                     FolderSelectionType == FolderSelectionType.Mapped)
                 {
@@ -396,6 +397,10 @@ namespace BriveDor.ViewModels.FolderSelection
                         || treeViewWindow.TreeNodes[0].NodeCheckedState == CheckedState.Indeterminate)
                     {
                         IsOkButtonEnabled = true;
+                    }
+                    else
+                    {
+                        IsOkButtonEnabled = false;
                     }
                     return true;
                 }
@@ -438,6 +443,11 @@ namespace BriveDor.ViewModels.FolderSelection
                     this.IsRestoreErrorTextVisible = false;
                 }
 
+                // A selection other than the root clears the flag that OK set on the root.
+                if (treeViewWindow.CustomTree.SelectedTreeItem != null && treeViewWindow.CustomTree.SelectedTreeItem.FullPath != "")
+                {
+                    IsRootSelected = false;
+                }
                 if (!IsRootSelected)
                 {
                     // The root hint needs all of: a root (empty path) selection, prompting still

@@ -120,35 +120,38 @@ namespace LanvaRen.Views.UserControls.Activity_Log
                     // Deferred through the dispatcher so the reload runs after the visibility
                     // change, once the grid is shown.
                     this.Dispatcher.BeginInvoke(new Action(() => {
-                        viewModel.Instance_LoadLogs();
-                        // The items are sorted newest first before the arrow is set to match, so
-                        // the grid arrow and the data agree.
-                        viewModel.SortLogItems("DescendingOrder");
-                        ActivityLogEvent_Function();
-                        if (IsLastUpdateSelected) {
-                            string shortDatePattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
-                            string longTimePattern = CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
-                            // Dates are parsed with the current culture's short date and long time
-                            // pattern. A date in any other format throws, the catch ends the whole
-                            // action, and the grid does not get focus.
-                            string currentDateTimeFormat = shortDatePattern + " " + longTimePattern;
-                            // Picks the latest entry whose operation contains "backup" in any
-                            // case; null if there is none.
-                            viewModel.SelectedLogItem = viewModel.LogItems
-                                .Where(ActivityLogWindowDetails => ActivityLogWindowDetails.Operation.ToLower()
-                                    .Contains("backup"))
-                                    .OrderByDescending(item =>
-                                {
-                                    return DateTime.ParseExact(item.DateTime, currentDateTimeFormat,
-                                        CultureInfo.InvariantCulture);
-                                })
-                                .FirstOrDefault();
-                        }
+                        try {
+                            viewModel.Instance_LoadLogs();
+                            // The items are sorted newest first before the arrow is set to match, so
+                            // the grid arrow and the data agree.
+                            viewModel.SortLogItems("DescendingOrder");
+                            ActivityLogEvent_Function();
+                            if (IsLastUpdateSelected) {
+                                string shortDatePattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+                                string longTimePattern = CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
+                                // Dates are parsed with the current culture's short date and long time
+                                // pattern. A date in any other format throws, the catch ends the whole
+                                // action, and the grid does not get focus.
+                                string currentDateTimeFormat = shortDatePattern + " " + longTimePattern;
+                                // Picks the latest entry whose operation contains "backup" in any
+                                // case; null if there is none.
+                                viewModel.SelectedLogItem = viewModel.LogItems
+                                    .Where(ActivityLogWindowDetails => ActivityLogWindowDetails.Operation.ToLower()
+                                        .Contains("backup"))
+                                        .OrderByDescending(item =>
+                                    {
+                                        return DateTime.ParseExact(item.DateTime, currentDateTimeFormat,
+                                            CultureInfo.CurrentCulture);
+                                    })
+                                    .FirstOrDefault();
+                            }
 
-                        // Called directly to set the columns back to equal star widths after the
-                        // reload.
-                        logDataGrid_Loaded(null, null);
-                        logDataGrid.Focus();
+                            // Called directly to set the columns back to equal star widths after the
+                            // reload.
+                            logDataGrid_Loaded(null, null);
+                            logDataGrid.Focus();
+                        }
+                        catch (Exception) { }
                     }));
                 }
             }
@@ -162,6 +165,11 @@ namespace LanvaRen.Views.UserControls.Activity_Log
         private DateTime lastClickTime = DateTime.MinValue;
 
         /// <summary>
+        /// Time of the press before the latest one, kept by the preview handler.
+        /// </summary>
+        private DateTime previousClickTime = DateTime.MinValue;
+
+        /// <summary>
         /// Mouse Left Button Down event
         /// Marks the event handled on a double click
         /// so the whole line selection is kept
@@ -170,9 +178,9 @@ namespace LanvaRen.Views.UserControls.Activity_Log
         /// <param name="e"></param>
         private void TextBox_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // Runs after the preview handler has updated lastClickTime, so the gap here is near
-            // zero, not the gap between two clicks.
-            if ((DateTime.Now - lastClickTime).TotalMilliseconds < 300) {
+            // Runs after the preview handler has updated lastClickTime, so the gap between two
+            // clicks is taken from the press before it.
+            if ((lastClickTime - previousClickTime).TotalMilliseconds < 300) {
                 e.Handled = true;
             }
         }
@@ -200,6 +208,7 @@ namespace LanvaRen.Views.UserControls.Activity_Log
             }
 
             // Updated on every press, so a third quick press also selects the line.
+            previousClickTime = lastClickTime;
             lastClickTime = currentTime;
         }
 

@@ -80,14 +80,14 @@ namespace LanvaRen.Views.UserControls.Message_Popup
             {
                 if (this.DataContext is MessageBoxViewModelBase)
                 {
-                    // Key.System is what WPF reports for keys pressed with Alt held, so this
-                    // stands in for Alt+S.
-                    if ((Keyboard.IsKeyDown(Key.System) && Keyboard.IsKeyDown(Key.S)) || e.Key == Key.Return)
+                    // Key.System is what WPF reports for keys pressed with Alt held, and SystemKey
+                    // names the key itself, so this stands for Alt+S.
+                    if ((e.Key == Key.System && e.SystemKey == Key.S) || e.Key == Key.Return)
                     {
                         (this.DataContext as MessageBoxViewModelBase).CloseShutdownPopUp.Execute("true");
                         Keyboard.ClearFocus();
                     }
-                    else if ((Keyboard.IsKeyDown(Key.System) && Keyboard.IsKeyDown(Key.C)) || e.Key == Key.Escape)
+                    else if ((e.Key == Key.System && e.SystemKey == Key.C) || e.Key == Key.Escape)
                     {
                         (this.DataContext as MessageBoxViewModelBase).CloseShutdownPopUp.Execute("false");
                         Keyboard.ClearFocus();

@@ -199,7 +199,7 @@ namespace LanvaRen.Views.Windows.NetworkPathBox
             }
             catch (Exception exception)
             {
-
+                this.VerifyNetworkPathWindowVM.ObjUtil.Write_UITrace("Error in VerifyNetworkPathWindow.Window_PreviewKeyDown: " + exception.ToString());
             }
 
         }
