@@ -25,22 +25,22 @@ namespace LanvaRen.ViewModels.Cloud_Drive
         /// <summary>
         /// Handler of the close request that carries the verification result.
         /// </summary>
-        public delegate void CloudSyncLoginWindowOpenHandler(bool status);
+        public delegate void CloudSyncLoginWindowCloseHandler(bool status);
 
         /// <summary>
         /// Handler of the close request without a result.
         /// </summary>
-        public delegate void CloudSyncLoginWindowOpenHandler1();
+        public delegate void CloudSyncLoginWindowCancelHandler();
 
         /// <summary>
         /// Raised with true when the password was verified.
         /// </summary>
-        public event CloudSyncLoginWindowOpenHandler CloudSyncLoginWindowCloseReceived;
+        public event CloudSyncLoginWindowCloseHandler CloudSyncLoginWindowCloseReceived;
 
         /// <summary>
         /// Raised when the user cancels.
         /// </summary>
-        public event CloudSyncLoginWindowOpenHandler1 CloudSyncLoginWindowCloseReceived1;
+        public event CloudSyncLoginWindowCancelHandler CloudSyncLoginWindowCancelReceived;
 
         #endregion
 
@@ -137,7 +137,7 @@ namespace LanvaRen.ViewModels.Cloud_Drive
         /// </summary>
         private void Cancel(object obj)
         {
-            CloudSyncLoginWindowCloseReceived1?.Invoke();
+            CloudSyncLoginWindowCancelReceived?.Invoke();
         }
 
         #endregion

@@ -19,22 +19,20 @@ namespace LanvaRen.Views.Windows.Cloud_Drive
         {
             InitializeComponent();
             vm = new CloudSyncLoginViewModel();
-            vm.CloudSyncLoginWindowCloseReceived += new CloudSyncLoginViewModel.CloudSyncLoginWindowOpenHandler
-                                                    (Vm_CloudSyncLoginWindowCloseRecieved);
-            vm.CloudSyncLoginWindowCloseReceived1 += new CloudSyncLoginViewModel.CloudSyncLoginWindowOpenHandler1
-                                                    (Vm_CloudSyncLoginWindowCloseReceived1);
+            vm.CloudSyncLoginWindowCloseReceived += Vm_CloudSyncLoginWindowCloseReceived;
+            vm.CloudSyncLoginWindowCancelReceived += Vm_CloudSyncLoginWindowCancelReceived;
             DataContext = vm;
         }
 
         /// <summary>
         /// Closes without touching _status.
         /// </summary>
-        private void Vm_CloudSyncLoginWindowCloseReceived1()
+        private void Vm_CloudSyncLoginWindowCancelReceived()
         {
             this.Close();
         }
 
-        private void Vm_CloudSyncLoginWindowCloseRecieved(bool status)
+        private void Vm_CloudSyncLoginWindowCloseReceived(bool status)
         {
             _status = status;
             this.Close();
