@@ -176,7 +176,7 @@ namespace Tests
 
             var vm = new VerifyNetworkPathWindowViewModel { AppPath = appPath, ObjUtil = new Util(appPath, "") };
             string password = null;
-            vm.OnVerifypswdPathChanged += (sender, value) => password = value;
+            vm.OnVerifyPasswordChanged += (sender, value) => password = value;
             vm.NetworkPath_Load();
             Assert.Equal(new[] { "\\\\host\\share" }, vm.UNCPathList);
 

@@ -24,7 +24,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
             {
                 if (validate == null)
                 {
-                    validate = new RelayCommand(VaildateCredentials);
+                    validate = new RelayCommand(ValidateCredentials);
                 }
                 return validate;
             }
@@ -35,7 +35,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
             }
         }
 
-        public delegate void NetworkWindowAuthenticationClose(bool iSsuccess);
+        public delegate void NetworkWindowAuthenticationClose(bool isSuccess);
         public event NetworkWindowAuthenticationClose NetworkWindowAuthentication;
 
         public string strserverName { get; set; }
@@ -79,7 +79,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
         }
 
         //user Validate Credentials
-        private async void VaildateCredentials(object obj)
+        private async void ValidateCredentials(object obj)
         {
             try
             {
@@ -149,7 +149,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
             }
             catch (Exception ex)
             {
-                ObjUtil.Write_UITrace("Error in NetworkAuthenticationWindowViewModel.VaildateCredentials: " + ex.Message);
+                ObjUtil.Write_UITrace("Error in NetworkAuthenticationWindowViewModel.ValidateCredentials: " + ex.Message);
                 NetworkWindowAuthentication?.Invoke(false);
             }
         }

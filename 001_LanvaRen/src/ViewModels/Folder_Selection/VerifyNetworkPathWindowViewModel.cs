@@ -29,7 +29,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
         /// <summary>
         /// Raised with the password the window's PasswordBox must show.
         /// </summary>
-        public event EventHandler<string> OnVerifypswdPathChanged;
+        public event EventHandler<string> OnVerifyPasswordChanged;
         public event Action CloseNetworkPopup;
         public event Action UpdateClosedStatus;
         public event Action ClearComboBoxSelectedItem;
@@ -143,7 +143,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
                 details.TryGetValue("USERNAME", out string savedUserName);
                 details.TryGetValue("PASSWORD", out string savedPassword);
                 UserName = savedUserName;
-                OnVerifypswdPathChanged?.Invoke(this, savedPassword ?? string.Empty);
+                OnVerifyPasswordChanged?.Invoke(this, savedPassword ?? string.Empty);
             }
         }
 
@@ -220,7 +220,7 @@ namespace LanvaRen.ViewModels.Folder_Selection
         {
             UNCPath = string.Empty;
             UserName = string.Empty;
-            OnVerifypswdPathChanged?.Invoke(this, string.Empty);
+            OnVerifyPasswordChanged?.Invoke(this, string.Empty);
             ClearComboBoxSelectedItem?.Invoke();
         }
         #endregion

@@ -22,7 +22,7 @@ namespace LanvaRen.Views.Windows.NetworkPathBox
             networkAuthenticationWindowViewModel = new NetworkAuthenticationWindowViewModel(serverName);
             DataContext = networkAuthenticationWindowViewModel;
             networkAuthenticationWindowViewModel.updateSuccess += NetworkAuthenticationWindowViewModel_updateSuccess;
-            ((NetworkAuthenticationWindowViewModel)this.DataContext).NetworkWindowAuthentication += NetworkAuthenticationWindow_NetworkWindowAuthentication;
+            networkAuthenticationWindowViewModel.NetworkWindowAuthentication += NetworkAuthenticationWindow_NetworkWindowAuthentication;
         }
         private void NetworkAuthenticationWindowViewModel_updateSuccess(bool obj)
         {
@@ -32,7 +32,7 @@ namespace LanvaRen.Views.Windows.NetworkPathBox
         /// <summary>
         /// Closes whatever the outcome; the result is left in Validated.
         /// </summary>
-        void NetworkAuthenticationWindow_NetworkWindowAuthentication(bool iSsuccess)
+        void NetworkAuthenticationWindow_NetworkWindowAuthentication(bool isSuccess)
         {
             this.Close();
         }

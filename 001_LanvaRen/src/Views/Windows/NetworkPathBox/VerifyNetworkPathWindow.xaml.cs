@@ -23,7 +23,7 @@ namespace LanvaRen.Views.Windows.NetworkPathBox
             this.DataContext = VerifyNetworkPathWindowVM;
             // Handlers are attached before NetworkPath_Load so events raised while loading reach
             // the window.
-            VerifyNetworkPathWindowVM.OnVerifypswdPathChanged += new EventHandler<string>(VerifyNetworkPathWindowVM_OnVerifypswdPathChanged1);
+            VerifyNetworkPathWindowVM.OnVerifyPasswordChanged += VerifyNetworkPathWindowVM_OnVerifyPasswordChanged;
             VerifyNetworkPathWindowVM.CloseNetworkPopup += VerifyNetworkPathWindowVM_CloseNetworkPopup;
             VerifyNetworkPathWindowVM.UpdateClosedStatus += VerifyNetworkPathWindowVM_UpdateClosedStatus;
             VerifyNetworkPathWindowVM.ClearComboBoxSelectedItem += VerifyNetworkPathWindowVM_ClearComboBoxSelectedItem;
@@ -47,7 +47,7 @@ namespace LanvaRen.Views.Windows.NetworkPathBox
             this.Close();
         }
 
-        private void VerifyNetworkPathWindowVM_OnVerifypswdPathChanged1(object sender, string e)
+        private void VerifyNetworkPathWindowVM_OnVerifyPasswordChanged(object sender, string e)
         {
             // PasswordBox.Password cannot be bound, so the view model pushes the value through
             // this event.
@@ -83,7 +83,7 @@ namespace LanvaRen.Views.Windows.NetworkPathBox
             }
         }
 
-        private void cmbLocalEncrypt_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void cmbUNCPath_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {
@@ -93,7 +93,7 @@ namespace LanvaRen.Views.Windows.NetworkPathBox
             }
             catch (Exception exception)
             {
-                this.VerifyNetworkPathWindowVM.ObjUtil.Write_UITrace("Error in VerifyNetworkPathWindow.cmbLocalEncrypt_SelectionChanged: " + exception.ToString());
+                this.VerifyNetworkPathWindowVM.ObjUtil.Write_UITrace("Error in VerifyNetworkPathWindow.cmbUNCPath_SelectionChanged: " + exception.ToString());
             }
 
 
