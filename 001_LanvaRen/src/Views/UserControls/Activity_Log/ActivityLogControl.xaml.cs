@@ -94,14 +94,14 @@ namespace LanvaRen.Views.UserControls.Activity_Log
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TextBlock_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        private void TextBox_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             try {
                 // Copies the whole text on every left-button release, not just the selection. A
                 // non-TextBox sender throws, and the catch discards it.
-                TextBox textBlock = sender as TextBox;
-                if (!string.IsNullOrEmpty(textBlock.Text)) {
-                    Clipboard.SetText(textBlock.Text);
+                TextBox textBox = sender as TextBox;
+                if (!string.IsNullOrEmpty(textBox.Text)) {
+                    Clipboard.SetText(textBox.Text);
                 }
             }
             catch (Exception) {            
@@ -136,7 +136,7 @@ namespace LanvaRen.Views.UserControls.Activity_Log
                                 // Picks the latest entry whose operation contains "backup" in any
                                 // case; null if there is none.
                                 viewModel.SelectedLogItem = viewModel.LogItems
-                                    .Where(ActivityLogWindowDetails => ActivityLogWindowDetails.Operation.ToLower()
+                                    .Where(item => item.Operation.ToLower()
                                         .Contains("backup"))
                                         .OrderByDescending(item =>
                                     {
