@@ -84,7 +84,7 @@ namespace LanvaRen
             {
                 windowContext.IsOkButtonEnabled = true;
             }
-            DirectoryNodeViewModel root; ;
+            DirectoryNodeViewModel root;
             if (treeViewModel == null)
             {
                 root = new DirectoryNodeViewModel(showCheckBoxes, showFiles, areExclusionsRequired,
@@ -148,9 +148,9 @@ namespace LanvaRen
             {
                 // Throws if the window has no Owner; the exception is swallowed so closing still
                 // goes ahead.
-                if (((System.Windows.Window)(this.Owner)).IsEnabled == false)
+                if (this.Owner.IsEnabled == false)
                 {
-                    ((System.Windows.Window)(this.Owner)).IsEnabled = true;
+                    this.Owner.IsEnabled = true;
                 }
             }
             catch (Exception ex)
@@ -172,9 +172,9 @@ namespace LanvaRen
                 // shown modelessly it throws, which skips Close and the owner re-enable here.
                 this.DialogResult = val;
                 this.Close();
-                if (((System.Windows.Window)(this.Owner)).IsEnabled == false)
+                if (this.Owner.IsEnabled == false)
                 {
-                    ((System.Windows.Window)(this.Owner)).IsEnabled = true;
+                    this.Owner.IsEnabled = true;
                 }
             }
             catch (Exception ex)
@@ -261,11 +261,11 @@ namespace LanvaRen
                 var frameWorkElement = Keyboard.FocusedElement as FrameworkElement;
                 if (frameWorkElement != null)
                 {
-                    var dierctoryNode = frameWorkElement.DataContext as DirectoryNodeViewModel;
-                    if (dierctoryNode != null && dierctoryNode.IsExpandable)
+                    var directoryNode = frameWorkElement.DataContext as DirectoryNodeViewModel;
+                    if (directoryNode != null && directoryNode.IsExpandable)
                     {
                         // Right expands and Left collapses, only for nodes that can expand.
-                        dierctoryNode.IsExpanded = e.Key == Key.Right;
+                        directoryNode.IsExpanded = e.Key == Key.Right;
                     }
                 }
             #endregion

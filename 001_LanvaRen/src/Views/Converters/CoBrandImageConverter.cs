@@ -22,13 +22,13 @@ namespace LanvaRen.Views.Converters
                 // harm here because Path.Combine keeps it in the path.
                 string exePath = AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar;
                 bool isCoBrand = Util.IsCoBrandProduct;
-                int cobrandConvterType = 0;
+                int cobrandConverterType = 0;
                 if (parameter is not null) {
                     // The parameter must be a boxed int. A string from XAML makes the cast throw,
                     // and the catch returns the default icon.
-                    cobrandConvterType = (int)parameter;
+                    cobrandConverterType = (int)parameter;
                 }
-                if (cobrandConvterType == 1) { //Tray Icon
+                if (cobrandConverterType == 1) { //Tray Icon
                     if (isCoBrand) {
                         string iconPath = @"images\form_icon.ico";
                         // The file is only read when WPF loads the image, so a missing file does
@@ -47,7 +47,7 @@ namespace LanvaRen.Views.Converters
                     }
 
                 }
-                else if (cobrandConvterType == 2) { //Notification Title
+                else if (cobrandConverterType == 2) { //Notification Title
                     if (isCoBrand) {
                         string iconPath = @"images\preference_logo.png";
                         return new BitmapImage(new Uri(Path.Combine(exePath, iconPath)));

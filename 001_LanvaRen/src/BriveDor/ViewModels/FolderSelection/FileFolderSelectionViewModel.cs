@@ -78,7 +78,7 @@ namespace BriveDor.ViewModels.FolderSelection
         }
         #endregion
 
-        public delegate void FileSelectionChanged(IList<string> selectctedFiles);
+        public delegate void FileSelectionChanged(IList<string> selectedFiles);
 
         public event FileSelectionChanged FileSelectionChangedEvent;
 
@@ -280,7 +280,7 @@ namespace BriveDor.ViewModels.FolderSelection
             }
             catch (Exception ex)
             {
-                ObjUtil.Write_UITrace("Error in DriveBrowseViewModel.VerifyNetworkAccessCommandExecute: " + ex.Message);
+                ObjUtil.Write_UITrace("Error in FileFolderSelectionViewModel.VerifyNetworkAccessCommandExecute: " + ex.Message);
             }
         }
 

@@ -43,7 +43,7 @@ namespace LanvaRen.Views.UserControls.Message_Popup
                         // so Alt and the letter must still be held.
                         if ((Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt)) && Keyboard.IsKeyDown(Key.L))
                         {
-                            (this.DataContext as MessageBoxViewModelBase).Locate.Execute("true");
+                            messageBoxVM.Locate.Execute("true");
                             Keyboard.ClearFocus();
                         }
                     }
@@ -51,14 +51,14 @@ namespace LanvaRen.Views.UserControls.Message_Popup
                     {
                         if ((Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt)) && Keyboard.IsKeyDown(Key.V))
                         {
-                            (this.DataContext as MessageBoxViewModelBase).ViewLog.Execute("true");
+                            messageBoxVM.ViewLog.Execute("true");
                             Keyboard.ClearFocus();
                         }
                     }
                     // Escape and Return both close with "false", the same as the Close button.
                     if ((Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt)) && Keyboard.IsKeyDown(Key.C) || e.Key == Key.Escape || e.Key == Key.Return)
                     {
-                        (this.DataContext as MessageBoxViewModelBase).ClosePopUp.Execute("false");
+                        messageBoxVM.ClosePopUp.Execute("false");
                         Keyboard.ClearFocus();
                     }
                     // Marked handled for any key while a view model is bound, so keys don't reach

@@ -33,11 +33,11 @@ namespace LanvaRen.Views.UserControls.Tree_View
 
                 // Deeper descendants are yielded only while IsVisible, so items inside collapsed
                 // nodes are skipped; direct children above are yielded regardless of visibility.
-                foreach (T descendant1 in FindVisualChildren<T>(child))
+                foreach (T deeperDescendant in FindVisualChildren<T>(child))
                 {
-                    if (descendant1.IsVisible)
+                    if (deeperDescendant.IsVisible)
                     {
-                        yield return descendant1;
+                        yield return deeperDescendant;
                     }
                 }
             }
