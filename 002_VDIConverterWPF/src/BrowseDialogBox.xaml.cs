@@ -167,9 +167,7 @@ namespace VDIConverter_WPF
             {
                 // Checked at confirm time rather than on selection, so the user can browse freely
                 // and only the final choice must be writable.
-                bool bRet = ChkforWriteAccess_Folder(SelectedPath);
-
-                if(bRet == false)
+                if (!ChkforWriteAccess_Folder(SelectedPath))
                 {
                     Logger.Error($"There is no write access for the selected folder: {SelectedPath}");
                     MessageBox.Show("There is no write access for the selected folder: " + SelectedPath);

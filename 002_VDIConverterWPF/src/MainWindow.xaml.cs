@@ -61,7 +61,7 @@ public partial class MainWindow
         }
     }
 
-    private void ImageFileBowseButton_Click(object sender, RoutedEventArgs e)
+    private void ImageFileBrowseButton_Click(object sender, RoutedEventArgs e)
     {
         Logger.Info("Browse Image File button clicked.");
 
@@ -107,13 +107,13 @@ public partial class MainWindow
     {
         Logger.Info("Convert button clicked.");
         // The boxes are read-only, so each holds a browsed path, or empty text if none was chosen.
-        var ifPath = txtImagePath.Text;
+        var imagePath = txtImagePath.Text;
         var vdiPath = txtVDIFolder.Text;
 
-        Logger.Info($"Starting conversion: Image file path: {ifPath}, VDI path: {vdiPath}");
+        Logger.Info($"Starting conversion: Image file path: {imagePath}, VDI path: {vdiPath}");
         try
         {
-            var vdiFile = ((MainWindowViewModel)DataContext).Convert(ifPath, vdiPath);
+            var vdiFile = ((MainWindowViewModel)DataContext).Convert(imagePath, vdiPath);
             Logger.Info($"Conversion completed: {vdiFile}");
             UserControls.MessageBoxForm.Show("The image was converted to " + vdiFile);
         }
