@@ -28,7 +28,7 @@ namespace VDIConverter_WPF.ViewModels
         /// <summary>
         /// The block map starts on the first sector after the pre-header and header.
         /// </summary>
-        private const int BlocksOffset = 512;
+        private const int BlocksOffset = SectorSize;
         #endregion
 
         #region Public Methods

@@ -58,8 +58,8 @@ namespace LanvaRen.Views.UserControls.Message_Popup
                     secTb.Text = "00";
                     // Stopped before shutdown so no further tick repeats the call.
                     timer.Stop();
-                    Util u = new Util(Util.GetLocalPath(), System.Windows.Forms.Application.StartupPath);
-                    u.ShutdownSystem();
+                    Util util = new Util(Util.GetLocalPath(), System.Windows.Forms.Application.StartupPath);
+                    util.ShutdownSystem();
                 }
                 else
                 {
